@@ -1,0 +1,136 @@
+using Android.OS;
+using Android.Support.V4.App;
+using Android.Support.V7.App;
+using Android.Views;
+using Android.Widget;
+using AttendanceSystem.Adaptor;
+using AttendanceSystem.Lib;
+using AttendanceSystem.Model;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Tsongkha.SpinnerDatePicker;
+
+namespace AttendanceSystem.Fragments
+{
+    /// <summary>
+    /// Read-only history grid for a list passed in by the caller; the date button is hidden, so
+    /// OnDateSet is only reachable if something else shows it.
+    /// </summary>
+    public class attendance_list_detail_Fragment : Android.Support.V4.App.Fragment, DatePickerDialog.IOnDateSetListener
+    {
+		public AppCompatActivity context;
+		private Button button1;
+		private GridView gridview;
+		private int cyear;
+		private int cmonth;
+		private int cday;
+		List<AttendanceHistoryModel> lstData = new List<AttendanceHistoryModel>();
+		public override void OnCreate(Bundle savedInstanceState)
+		{
+			base.OnCreate(savedInstanceState);
+		}
+
+		/// <summary>
+		/// This is an instance method: it sets context and lstData on the calling object and
+		/// returns a new, empty fragment that has neither.
+		/// </summary>
+		public attendance_list_detail_Fragment NewInstance(AppCompatActivity con,List<AttendanceHistoryModel> modelData)
+		{
+			var marker = new attendance_list_detail_Fragment { Arguments = new Bundle() };
+			context = con;
+			lstData = modelData;
+			return marker;
+		}
+
+		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+		{
+
+			base.OnCreateView(inflater, container, savedInstanceState);
+			var view = inflater.Inflate(Resource.Layout.attendance_list_layout, null);
+			return view;
+		}
+	
+
+		public override void OnViewCreated(View view, Bundle savedInstanceState)
+        {
+			button1 = view.FindViewById<Button>(Resource.Id.button1);
+			button1.Visibility = ViewStates.Gone;
+			gridview = view.FindViewById<GridView>(Resource.Id.gridview);
+			cyear = DateTime.Now.Year;
+			cmonth = DateTime.Now.Month;
+			cday = DateTime.Now.Day;
+			// The grid starts with the detail adapter, but later loads switch it to
+			// AttendanceHistoryAdapter.
+			var adapter = new AttendanceHistoryDetailAdapter(context, lstData);
+			try
+			{
+				gridview.Adapter = null;
+			}
+			catch { }
+			gridview.Adapter = adapter;
+			button1.Click += (c, x) => {
+				// The default date uses cmonth as 1-12, while MaxDate and MinDate pass month 0.
+				new SpinnerDatePickerDialogBuilder().Context(context)
+					.Callback(this).SpinnerTheme(Resource.Style.NumberPickerStyle)
+		.ShowTitle(true)
+		.ShowDaySpinner(true)
+
+		.DefaultDate(cyear, cmonth,cday)
+
+		.MaxDate(2099, 0, 1)
+		.MinDate(1900, 0, 1)
+
+
+		.Build()
+		.Show();
+			};
+		}
+
+		public void OnDateSet(Tsongkha.SpinnerDatePicker.DatePicker view, int year, int monthOfYear, int dayOfMonth)
+		{
+
+			
+			// monthOfYear is used as a 1-12 month; a 0-based value would make DateTime throw for
+			// month 0.
+			var date = new DateTime(year, monthOfYear, dayOfMonth);
+
+			button1.SetText(date.ToString("dd/MMM/yyyy"), TextView.BufferType.Normal);
+
+			// The server is queried only when no loaded record has exactly this date; new data is
+			// appended, not replaced.
+			var isExist = lstData.Where(x => x.Date == date).FirstOrDefault();
+			if (isExist == null)
+			{ 
+			var pref = new UserPreference();
+			var userInfo = pref.GetUserInfo();
+
+			var dialog = BaseActivity.ShowProgressDialog(context.FragmentManager);
+			new Thread(new ThreadStart(delegate
+			{
+				var helper = new WebApiHelperMethod();
+
+					var apiResponse = helper.GetData<ApiResponse<AttendanceHistoryModel>>("/Attendance/GetLoginHistory?userId=" + userInfo.Id + "&month=" + monthOfYear.ToString() + "&year=" + year.ToString());
+					if (apiResponse != null && apiResponse.IsSuccess)
+					{
+						context.RunOnUiThread(() =>
+						{
+							lstData.AddRange(apiResponse.Data.ToList());
+							var adapter = new AttendanceHistoryAdapter(context, lstData);
+							gridview.Adapter = adapter;
+							adapter.NotifyDataSetChanged();
+							cday = dayOfMonth;
+							cyear = year;
+							// The picker default moves to the chosen date only after a successful
+							// load.
+							cmonth = monthOfYear;
+						});
+					}
+
+					dialog.Dismiss();
+			})).Start();
+			}
+		}
+	}
+}
