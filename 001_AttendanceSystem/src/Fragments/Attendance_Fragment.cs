@@ -10,16 +10,11 @@ using Taishi.FlipProgressDialogLib;
 using Android.Support.V7.App;
 using Android.Support.Design.Widget;
 using AttendanceSystem.Lib;
-using Android.Util;
 using System.Threading.Tasks;
-using Java.Util.Logging;
-using Android.Provider;
 using Uri = Android.Net.Uri;
 using Android.Content;
 using Android.Content.PM;
-using Android.Support.V4.Content;
 using Android.Support.V4.App;
-using Environment = Android.OS.Environment;
 using Xamarin.Essentials;
 using AttendanceSystem.Model;
 using System.Collections.Generic;
@@ -44,7 +39,7 @@ namespace AttendanceSystem.Fragments
 		private string clickType = string.Empty;
 		private Dhaval2404.ImagePickerLib.ImagePicker.Builder builder;
 		private ImageView image;
-		private string fileName;
+		private string filePath;
 		List<LocationModel> locations = new List<LocationModel>();
 
 		public override void OnCreate(Bundle savedInstanceState)
@@ -81,7 +76,7 @@ namespace AttendanceSystem.Fragments
             CrossCurrentActivity.Current.Init(context, savedInstanceState);
 			UserPreference user_pref = new UserPreference();
 			var userInfo = user_pref.GetUserInfo();
-			var filePath = string.Empty;
+			filePath = string.Empty;
 			var lblEditName = view.FindViewById<TextView>(Resource.Id.lblEditName);
 			var lblInTime = view.FindViewById<TextView>(Resource.Id.lblInTime);
 			var lblEditInTime = view.FindViewById<TextView>(Resource.Id.lblEditInTime);
@@ -99,7 +94,7 @@ namespace AttendanceSystem.Fragments
 					if (userInfo.UseGallery != null && userInfo.UseGallery == true)
 					{
 						// The gallery picker returns through OnActivityResult, which sets
-						// fileName, not the filePath that submit reads.
+						// filePath for submit.
 						builder = new ImagePicker.Builder(this);
 						builder.GalleryOnly();
 						builder.CropSquare();
@@ -200,7 +195,7 @@ namespace AttendanceSystem.Fragments
 									return;
 								}
 								
-								// filePath is set only by the camera path; if it is empty,
+								// filePath is set by the camera or the gallery picker; if it is empty,
 								// DecodeFile gets no usable file and the Compress call fails.
 								var model = new AttendanceModel { UserId = userInfo.Id, FileName = System.IO.Path.GetFileName(filePath), Remarks = txtStatusRemarks.Text, Longitude = userLocation.Longitude, Latitude = userLocation.Latitude };
 								using (Bitmap b = BitmapFactory.DecodeFile(filePath))
@@ -285,6 +280,8 @@ namespace AttendanceSystem.Fragments
 					// This GET runs inside RunOnUiThread, so the worker thread gives no benefit
 					// and the request blocks the UI.
 					var apiResponses = helper.GetData<ApiResponse<TimeSpan>>("/Attendance/GetLoginTime?userId=" + userInfo.Id);
+					lblInTime.Visibility = ViewStates.Gone;
+					lblEditInTime.Visibility = ViewStates.Gone;
 					if (apiResponses != null && apiResponses.Record!=TimeSpan.Zero)
 					{
 						lblEditInTime.Visibility = ViewStates.Visible;
@@ -292,10 +289,6 @@ namespace AttendanceSystem.Fragments
 						lblEditInTime.Text = apiResponses.Record.ToString(@"hh\:mm");
 					}
 					lblEditName.Text = userInfo.Name;
-					// These Gone assignments run after the Visible ones above, so the in-time
-					// labels always end hidden.
-					lblInTime.Visibility = ViewStates.Gone;
-					lblEditInTime.Visibility = ViewStates.Gone;
 				});
 			})).Start();
 
@@ -345,7 +338,7 @@ namespace AttendanceSystem.Fragments
 				var uri = data.Data;
 				image.SetImageURI(uri);
 				var file = Dhaval2404.ImagePickerLib.ImagePicker.MCompanion.GetFile(data);
-				fileName = file.Name; //returns File from Intent Result
+				filePath = file.Path; //returns File from Intent Result
 			}
 			else if (resultCode == (int)Android.App.Result.Canceled)
 			{

@@ -59,7 +59,7 @@ namespace AttendanceSystem.Fragments
 			var pref = new UserPreference();
 			var userInfo = pref.GetUserInfo();
 			cyear = DateTime.Now.Year;
-			cmonth = DateTime.Now.Month;
+			cmonth = DateTime.Now.Month - 1;
 			cday = DateTime.Now.Day;
 			var dialog = BaseActivity.ShowProgressDialog(context.FragmentManager);
 			new Thread(new ThreadStart(delegate
@@ -73,6 +73,8 @@ namespace AttendanceSystem.Fragments
 
 					context.RunOnUiThread(() =>
 					{
+						// The fragment keeps lstData when Back re-creates its view, so the load starts it afresh.
+						lstData.Clear();
 						lstData.AddRange(apiResponse.Data.ToList());
 						var adapter = new AttendanceHistoryAdapter(context, lstData);
 						try
@@ -108,8 +110,8 @@ namespace AttendanceSystem.Fragments
 
 		public void OnDateSet(Tsongkha.SpinnerDatePicker.DatePicker view, int year, int monthOfYear, int dayOfMonth)
 		{
-			// This assumes monthOfYear is 1-12; a value of 0 would throw here.
-			var date = new DateTime(year, monthOfYear, dayOfMonth);
+			// monthOfYear is 0-based, as the picker's months are.
+			var date = new DateTime(year, monthOfYear + 1, dayOfMonth);
 
 			button1.SetText(date.ToString("dd/MMM/yyyy"), TextView.BufferType.Normal);
 
@@ -128,7 +130,7 @@ namespace AttendanceSystem.Fragments
 
 					// Requests the whole month and year of the picked date; dayOfMonth is used
 					// only to set the picker default.
-					var apiResponse = helper.GetData<ApiResponse<AttendanceHistoryModel>>("/Attendance/GetLoginHistory?userId=" + userInfo.Id + "&month=" + monthOfYear.ToString() + "&year=" + year.ToString());
+					var apiResponse = helper.GetData<ApiResponse<AttendanceHistoryModel>>("/Attendance/GetLoginHistory?userId=" + userInfo.Id + "&month=" + (monthOfYear + 1).ToString() + "&year=" + year.ToString());
 					if (apiResponse != null && apiResponse.IsSuccess)
 					{
 						context.RunOnUiThread(() =>

@@ -32,15 +32,11 @@ namespace AttendanceSystem.Fragments
 			base.OnCreate(savedInstanceState);
 		}
 
-		/// <summary>
-		/// This is an instance method: it sets context and lstData on the calling object and
-		/// returns a new, empty fragment that has neither.
-		/// </summary>
-		public attendance_list_detail_Fragment NewInstance(AppCompatActivity con,List<AttendanceHistoryModel> modelData)
+		public static attendance_list_detail_Fragment NewInstance(AppCompatActivity con,List<AttendanceHistoryModel> modelData)
 		{
 			var marker = new attendance_list_detail_Fragment { Arguments = new Bundle() };
-			context = con;
-			lstData = modelData;
+			marker.context = con;
+			marker.lstData = modelData;
 			return marker;
 		}
 
@@ -59,7 +55,7 @@ namespace AttendanceSystem.Fragments
 			button1.Visibility = ViewStates.Gone;
 			gridview = view.FindViewById<GridView>(Resource.Id.gridview);
 			cyear = DateTime.Now.Year;
-			cmonth = DateTime.Now.Month;
+			cmonth = DateTime.Now.Month - 1;
 			cday = DateTime.Now.Day;
 			// The grid starts with the detail adapter, but later loads switch it to
 			// AttendanceHistoryAdapter.
@@ -71,7 +67,6 @@ namespace AttendanceSystem.Fragments
 			catch { }
 			gridview.Adapter = adapter;
 			button1.Click += (c, x) => {
-				// The default date uses cmonth as 1-12, while MaxDate and MinDate pass month 0.
 				new SpinnerDatePickerDialogBuilder().Context(context)
 					.Callback(this).SpinnerTheme(Resource.Style.NumberPickerStyle)
 		.ShowTitle(true)
@@ -92,9 +87,8 @@ namespace AttendanceSystem.Fragments
 		{
 
 			
-			// monthOfYear is used as a 1-12 month; a 0-based value would make DateTime throw for
-			// month 0.
-			var date = new DateTime(year, monthOfYear, dayOfMonth);
+			// monthOfYear is 0-based, as the picker's months are.
+			var date = new DateTime(year, monthOfYear + 1, dayOfMonth);
 
 			button1.SetText(date.ToString("dd/MMM/yyyy"), TextView.BufferType.Normal);
 
@@ -111,7 +105,7 @@ namespace AttendanceSystem.Fragments
 			{
 				var helper = new WebApiHelperMethod();
 
-					var apiResponse = helper.GetData<ApiResponse<AttendanceHistoryModel>>("/Attendance/GetLoginHistory?userId=" + userInfo.Id + "&month=" + monthOfYear.ToString() + "&year=" + year.ToString());
+					var apiResponse = helper.GetData<ApiResponse<AttendanceHistoryModel>>("/Attendance/GetLoginHistory?userId=" + userInfo.Id + "&month=" + (monthOfYear + 1).ToString() + "&year=" + year.ToString());
 					if (apiResponse != null && apiResponse.IsSuccess)
 					{
 						context.RunOnUiThread(() =>
