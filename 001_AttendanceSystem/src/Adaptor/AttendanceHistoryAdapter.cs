@@ -12,8 +12,8 @@ namespace AttendanceSystem.Adaptor
     /// </summary>
     public class AttendanceHistoryAdapter : BaseAdapter
     {
-        private AppCompatActivity context;
-        private List<AttendanceHistoryModel> lstData;
+        protected AppCompatActivity context;
+        protected List<AttendanceHistoryModel> lstData;
 
         public AttendanceHistoryAdapter(AppCompatActivity context, List<AttendanceHistoryModel> lstData)
         {

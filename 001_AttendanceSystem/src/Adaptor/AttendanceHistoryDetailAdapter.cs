@@ -9,27 +9,10 @@ namespace AttendanceSystem.Adaptor
     /// <summary>
     /// The day's record in full: remarks, file names and coordinates of the check-in and the check-out.
     /// </summary>
-    public class AttendanceHistoryDetailAdapter : BaseAdapter
+    public class AttendanceHistoryDetailAdapter : AttendanceHistoryAdapter
     {
-        private AppCompatActivity context;
-        private List<AttendanceHistoryModel> lstData;
-
-        public AttendanceHistoryDetailAdapter(AppCompatActivity context, List<AttendanceHistoryModel> lstData)
+        public AttendanceHistoryDetailAdapter(AppCompatActivity context, List<AttendanceHistoryModel> lstData) : base(context, lstData)
         {
-            this.context = context;
-            this.lstData = lstData;
-        }
-
-        public override int Count => lstData.Count;
-
-        public override Java.Lang.Object GetItem(int position)
-        {
-            return null;
-        }
-
-        public override long GetItemId(int position)
-        {
-            return position;
         }
 
         public override View GetView(int position, View convertView, ViewGroup parent)
