@@ -2,8 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
+using System.Threading;
+using Android.OS;
 using Android.App;
 using AttendanceSystem.Lib;
 using AttendanceSystem.Model;
@@ -57,7 +60,7 @@ namespace AttendanceSystem.Tests
 			phone.Run("camera " + Jpeg(800, 600));
 			phone.Run("tap btnCapture");
 			phone.Run("pick spinnerLocation 1");
-			phone.Run("type txtStatusRemarks on time");
+			phone.Run("type txtStatusRemarks on \"time\"");
 			return phone.Run("tap btnSubmit");
 		}
 
@@ -88,7 +91,7 @@ namespace AttendanceSystem.Tests
 			Assert.Contains("Checked in at", screen);
 			Assert.Contains("Button btnCheckIn", screen);
 			var day = Api.Days.Single(d => d.UserId == "inside");
-			Assert.Equal("on time", day.InRemarks);
+			Assert.Equal("on \"time\"", day.InRemarks);
 			Assert.Equal(27.6710m, day.InLat);
 			using (var photo = SKBitmap.Decode(day.InImage))
 				Assert.Equal(400, photo.Width);
@@ -123,6 +126,52 @@ namespace AttendanceSystem.Tests
 			var screen = CheckIn(Start(""), AtBranch);
 			Assert.Contains("-- dialog: Error --", screen);
 			Assert.Contains("User id is required.", screen);
+		}
+
+		[Fact]
+		public void SubmitWithoutAPhotoShowsTheError()
+		{
+			var phone = Start("nophoto");
+			phone.Run("tap btnCheckIn");
+			phone.Run("gps 27.7172 85.3240");
+			Assert.Contains("-- dialog: Error --", phone.Run("tap btnSubmit"));
+			Assert.DoesNotContain(Api.Days, d => d.UserId == "nophoto");
+		}
+
+		// The check-in screen's GETs wait on a server that has not answered yet; the main thread stays free for taps.
+		[Fact]
+		public void CheckInScreenAnswersWhileTheServerIsSlow()
+		{
+			var phone = Start("slow");
+			var slow = new TcpListener(IPAddress.Loopback, 0);
+			slow.Start();
+			var asked = new SemaphoreSlim(0);
+			var answer = new ManualResetEventSlim();
+			new Thread(() =>
+			{
+				for (int n = 0; n < 2; n++)
+				{
+					using var client = slow.AcceptTcpClient();
+					client.GetStream().Read(new byte[4096]);
+					asked.Release();
+					answer.Wait();
+					client.GetStream().Write("HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"u8);
+				}
+			}) { IsBackground = true }.Start();
+			HttpClient.DefaultProxy = new WebProxy("http://" + slow.LocalEndpoint);
+			try
+			{
+				Looper.MainLooper.Send(() => Application.Activities.Last().FindViewById<Android.Views.View>(Resource.Id.btnCheckIn).PerformClick());
+				Assert.True(asked.Wait(5000));
+				var free = new ManualResetEventSlim();
+				Looper.MainLooper.Post(free.Set);
+				Assert.True(free.Wait(2000));
+			}
+			finally
+			{
+				answer.Set();
+			}
+			Assert.Contains("TextView lblEditName: Asha Rai", phone.Run("screen"));
 		}
 
 		[Fact]
@@ -167,13 +216,15 @@ namespace AttendanceSystem.Tests
 			var history = phone.Run("tap btnHistory");
 			Assert.Contains("GridView gridview: 1 rows", history);
 			Assert.Contains("[0] " + DateTime.Today.ToString("dd/MMM/yyyy"), history);
+			Assert.Contains("In Remarks: on \"time\"", phone.Run("item gridview 0"));
+			phone.Run("back");
 			phone.Run("tap button1");
 			var october = phone.Run("date 2026 9 5");
 			Assert.Contains("Button button1: 05/Oct/2026", october);
 			Assert.Contains("GridView gridview: 4 rows", october);
 			Assert.Contains("[1] 05/Oct/2026 | 09:02 - 17:45", october);
 			phone.Run("tap button1");
-			Assert.Contains("GridView gridview: 4 rows", phone.Run("date 2026 9 6"));
+			Assert.Contains("GridView gridview: 4 rows", phone.Run("date 2026 9 10"));
 		}
 
 		[Fact]

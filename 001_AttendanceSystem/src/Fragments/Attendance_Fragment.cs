@@ -196,7 +196,8 @@ namespace AttendanceSystem.Fragments
 								}
 								
 								// filePath is set by the camera or the gallery picker; if it is empty,
-								// DecodeFile gets no usable file and the Compress call fails.
+								// DecodeFile gets no usable file and the Compress call fails, which the
+								// catch below shows.
 								var model = new AttendanceModel { UserId = userInfo.Id, FileName = System.IO.Path.GetFileName(filePath), Remarks = txtStatusRemarks.Text, Longitude = userLocation.Longitude, Latitude = userLocation.Latitude };
 								using (Bitmap b = BitmapFactory.DecodeFile(filePath))
 								{
@@ -260,14 +261,16 @@ namespace AttendanceSystem.Fragments
 									dialog2.Dismiss();
 								}
 							}
-						}, TaskContinuationOptions.OnlyOnRanToCompletion);
+						}, TaskContinuationOptions.OnlyOnRanToCompletion).Wait();
 					}
 					catch(Exception ex)
 					{
 						context.RunOnUiThread(() =>
 						{
+							BaseActivity.ShowErrorMessage(context, ex.GetBaseException().Message);
 							BaseActivity.TrackCrashError(ex);
 						});
+						dialog2.Dismiss();
 					}
 				})).Start(); };
 
@@ -275,11 +278,9 @@ namespace AttendanceSystem.Fragments
 			var dialog = BaseActivity.ShowProgressDialog(context.FragmentManager);
 			new Thread(new ThreadStart(delegate
 			{
+				var apiResponses = helper.GetData<ApiResponse<TimeSpan>>("/Attendance/GetLoginTime?userId=" + userInfo.Id);
 				context.RunOnUiThread(() =>
 				{
-					// This GET runs inside RunOnUiThread, so the worker thread gives no benefit
-					// and the request blocks the UI.
-					var apiResponses = helper.GetData<ApiResponse<TimeSpan>>("/Attendance/GetLoginTime?userId=" + userInfo.Id);
 					lblInTime.Visibility = ViewStates.Gone;
 					lblEditInTime.Visibility = ViewStates.Gone;
 					if (apiResponses != null && apiResponses.Record!=TimeSpan.Zero)
@@ -295,9 +296,9 @@ namespace AttendanceSystem.Fragments
 
 			new Thread(new ThreadStart(delegate
 			{
+				var apiResponse = helper.GetData<ApiResponse<LocationModel>>("/Attendance/GetLocationDropDown");
 				context.RunOnUiThread(() =>
 				{
-					var apiResponse = helper.GetData<ApiResponse<LocationModel>>("/Attendance/GetLocationDropDown");
 					if (apiResponse != null && apiResponse.IsSuccess)
 					{
 						// locations must be filled before submit, since the distance check looks

@@ -115,9 +115,9 @@ namespace AttendanceSystem.Fragments
 
 			button1.SetText(date.ToString("dd/MMM/yyyy"), TextView.BufferType.Normal);
 
-			// A date already in lstData skips the fetch. Days outside the loaded months are
+			// A month already in lstData skips the fetch. Days outside the loaded months are
 			// missing, so picking one fetches that month and appends it.
-			var isExist = lstData.Where(x => x.Date == date).FirstOrDefault();
+			var isExist = lstData.Where(x => x.Date.Year == date.Year && x.Date.Month == date.Month).FirstOrDefault();
 			if (isExist == null)
 			{
 				var pref = new UserPreference();

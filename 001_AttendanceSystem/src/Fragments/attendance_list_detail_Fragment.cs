@@ -92,9 +92,9 @@ namespace AttendanceSystem.Fragments
 
 			button1.SetText(date.ToString("dd/MMM/yyyy"), TextView.BufferType.Normal);
 
-			// The server is queried only when no loaded record has exactly this date; new data is
+			// The server is queried only when no loaded record is in this month; new data is
 			// appended, not replaced.
-			var isExist = lstData.Where(x => x.Date == date).FirstOrDefault();
+			var isExist = lstData.Where(x => x.Date.Year == date.Year && x.Date.Month == date.Month).FirstOrDefault();
 			if (isExist == null)
 			{ 
 			var pref = new UserPreference();

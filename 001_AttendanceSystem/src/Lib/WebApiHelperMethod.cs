@@ -47,7 +47,8 @@ namespace AttendanceSystem.Lib
                 response.Wait();
                 if (response.Result.IsSuccessStatusCode)
                 {
-                    result = response.Result.Content.ReadAsStringAsync().Result.Replace(@"\", "").TrimStart('[').TrimEnd(']').TrimStart('\"').TrimEnd('\"');
+                    result = response.Result.Content.ReadAsStringAsync().Result.TrimStart('[').TrimEnd(']');
+                    if (result.StartsWith("\"")) result = JsonConvert.DeserializeObject<string>(result);
                 }
             }
             return JsonConvert.DeserializeObject<T>(result, jsonSetting);
@@ -63,7 +64,8 @@ namespace AttendanceSystem.Lib
                 response.Wait();
                 if (response.Result.IsSuccessStatusCode)
                 {
-                    result = response.Result.Content.ReadAsStringAsync().Result.Replace(@"\", "").TrimStart('\"').TrimEnd('\"');
+                    result = response.Result.Content.ReadAsStringAsync().Result;
+                    if (result.StartsWith("\"")) result = JsonConvert.DeserializeObject<string>(result);
                     return JsonConvert.DeserializeObject<List<T>>(result, jsonSetting);
                 }
             }
@@ -87,7 +89,8 @@ namespace AttendanceSystem.Lib
                 if (contents.IsSuccessStatusCode)
                 {
                     var strings = contents.Content;
-                    result = strings.ReadAsStringAsync().Result.Replace(@"\", "").TrimStart('[').TrimEnd(']').TrimStart('\"').TrimEnd('\"');
+                    result = strings.ReadAsStringAsync().Result.TrimStart('[').TrimEnd(']');
+                    if (result.StartsWith("\"")) result = JsonConvert.DeserializeObject<string>(result);
                 }
             }
             return JsonConvert.DeserializeObject<T>(result, jsonSetting);
@@ -103,7 +106,8 @@ namespace AttendanceSystem.Lib
                 if (contents.IsSuccessStatusCode)
                 {
                     var strings = contents.Content;
-                    result = strings.ReadAsStringAsync().Result.Replace(@"\", "").TrimStart('[').TrimEnd(']').TrimStart('\"').TrimEnd('\"');
+                    result = strings.ReadAsStringAsync().Result.TrimStart('[').TrimEnd(']');
+                    if (result.StartsWith("\"")) result = JsonConvert.DeserializeObject<string>(result);
                 }
             }
             return JsonConvert.DeserializeObject<U>(result, jsonSetting);
@@ -119,7 +123,8 @@ namespace AttendanceSystem.Lib
                 if (contents.IsSuccessStatusCode)
                 {
                     var strings = contents.Content;
-                    result = strings.ReadAsStringAsync().Result.Replace(@"\", "").TrimStart('[').TrimEnd(']').TrimStart('\"').TrimEnd('\"');
+                    result = strings.ReadAsStringAsync().Result.TrimStart('[').TrimEnd(']');
+                    if (result.StartsWith("\"")) result = JsonConvert.DeserializeObject<string>(result);
                 }
             }
             return JsonConvert.DeserializeObject<U>(result, jsonSetting);
